@@ -19,6 +19,13 @@ public class Title : MonoBehaviour
     public Button StartButton;
 
     public GameObject escapeTip;
+    private void Awake()
+    {
+        // Shows the last round's winner, if any.
+        winnerGo.SetActive(GlobalData.LastWinner != GlobalData.Winner.None);
+        winnerBoyGo.SetActive(GlobalData.LastWinner == GlobalData.Winner.Boy);
+        winnerEvilGo.SetActive(GlobalData.LastWinner == GlobalData.Winner.Evil);
+    }
     public void GameStart()
     {
         Started = true;
