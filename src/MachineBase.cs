@@ -15,7 +15,6 @@ public class MachineBase : MonoBehaviour, IMachine
     public int MachineId => machineId;
     public bool IgnoreLine => ignoreLine;
     public Transform LinePosTf => linePosTf;
-    public bool IsOn => isOn;
 
     protected virtual void Awake()
     {

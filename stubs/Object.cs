@@ -111,7 +111,7 @@ namespace UnityEngine
             set => localPosition = parentTf == null ? value : value - parentTf.position;
         }
 
-        public Transform parent { get => parentTf; set => SetParent(value); }
+        public Transform parent => parentTf;
 
         public void SetParent(Transform newParent)
         {
