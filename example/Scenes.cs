@@ -52,7 +52,7 @@ public static class Scenes
 
         var sound = Go("SoundManager");
         var audioPlayers = new List<AUDIOPlayer>();
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < 8; i++)
         {
             var player = Go("AudioPlayer" + i, sound);
             Add<AudioSource>(player);

@@ -24,8 +24,13 @@ namespace UnityEngine.UI
 {
     public class Slider : MonoBehaviour
     {
-        public float value, maxValue = 1f;
-        internal override string Show() => "value=" + value + "/" + maxValue;
+        public float maxValue = 1f;
+        float current;
+
+        // Held between 0 and maxValue.
+        public float value { get => current; set => current = System.Math.Clamp(value, 0f, maxValue); }
+
+        internal override string Show() => "value=" + current + "/" + maxValue;
     }
 
     public class Text : MonoBehaviour

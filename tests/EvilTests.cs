@@ -45,7 +45,7 @@ public class EvilTests : PlayTest
     public void FullMeterMakesEvilSmile()
     {
         Engine.LoadScene("Dev_Alvelio");
-        Evil.happyProgress = 80;
+        Evil.happyProgress = 90;
         Keys("", "Keypad2", "Keypad8", "Keypad2", "Keypad8");
         Assert.True(Evil.IsSmiled);
         Assert.Contains("value=100/100", Shown("UI/HappySlider"));

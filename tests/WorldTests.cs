@@ -12,7 +12,9 @@ public class WorldTests : PlayTest
     {
         Engine.LoadScene("Dev_Alvelio");
         Main.Inst.ToggleSwitchSet(1, true);
-        Assert.Equal(4, Count("play pressed"));
+        Assert.Equal(5, Count("play pressed"));
+        SoundManager.instance.playTransform();
+        Assert.Equal(3, Count("play transform"));
         SoundManager.instance.playHit();
         Assert.Equal(0, Count("play hit"));
         Keys("*16");
