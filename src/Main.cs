@@ -262,8 +262,9 @@ public class Main : MonoBehaviour
     }
 
     /// <summary>
-    /// Items with canHitWall also run the area effect through ItemHitWall, which already destroys
-    /// the item. The direct skills and the second DestoryItem call below still run after that.
+    /// Items with canHitWall also run the area effect through ItemHitWall, which already applies the
+    /// skills to players in range and destroys the item; the direct skills then go only to a struck
+    /// player outside that range, and the second DestoryItem call below still runs.
     /// </summary>
     public void ItemHitPlayer(Pickable item, PlayerBase player)
     {
@@ -273,10 +274,13 @@ public class Main : MonoBehaviour
             // 自带爆炸音效和特效，无需物体实例
             ItemHitWall(item);
         }
-        foreach (var skill in item.SkillEffects)
+        if (!item.canHitWall || System.Array.IndexOf(item.GetHitTargets(), player) < 0)
         {
-            // 给最近玩家附加物体的效果
-            skill.DoSkill(item, player);
+            foreach (var skill in item.SkillEffects)
+            {
+                // 给最近玩家附加物体的效果
+                skill.DoSkill(item, player);
+            }
         }
         FXManager.instance.PlayHitEffect(item.transform.position);
         SoundManager.instance.playHit();

@@ -93,11 +93,12 @@ public class PlayerEvil : PlayerBase
     {
         happyProgress += happy;
         UIManager.instance.updateHappinessUI();
-        // Progress is clamped at the maximum and smile mode starts once the meter is full.
+        // Progress is clamped at the maximum and smile mode starts the first time the meter is full.
         if (happyProgress >= maxHappyProgress)
         {
             happyProgress = maxHappyProgress;
-            OnBeginSmile();
+            if (!isSmiled)
+                OnBeginSmile();
         }
     }
 
@@ -124,9 +125,8 @@ public class PlayerEvil : PlayerBase
         {
             curCdTime -= deltaTime;
         }
-        // The throw key is read even when the throw is blocked, but the cooldown restarts only
-        // when CanThrow was true before the throw, so a stunned press still uses up the cooldown.
-        if (CanThrow() && Input.GetKeyDown(throwKey))
+        // A press while stunned throws nothing and leaves the cooldown as it is.
+        if (CanThrow() && !IsGiddy() && Input.GetKeyDown(throwKey))
         {
             ThrowSmileItem();
             curCdTime = throwSmileCdDurataion;

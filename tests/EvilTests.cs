@@ -3,7 +3,7 @@ using Xunit;
 
 public class EvilTests : PlayTest
 {
-    int Laughs() => output.ToString().Split("play laugh" + System.Environment.NewLine).Length - 1;
+    int Plays(string sound) => output.ToString().Split("play " + sound + System.Environment.NewLine).Length - 1;
 
     [Fact]
     public void NearestToyShowsItsKeyAndFinishingFillsMeter()
@@ -56,16 +56,23 @@ public class EvilTests : PlayTest
         Assert.Contains("color=RGBA(1.000, 0.000, 0.000", Shown("UI/Frame"));
         Assert.Contains("sprite=EvilSmile", Shown("Evil/EvilBody"));
         Assert.Equal(4.5f, Evil.moveSpeed);
+        var toy = Main.Inst.CreateToyItem(6, Evil.transform.localPosition);
+        Keys("", "Keypad2", "Keypad8", "Keypad2", "Keypad8", "*5");
+        Assert.True(toy == null);
+        Assert.Equal(1, Plays("laughBgm"));
         Keys("LeftArrow *15", "RightControl");
         Assert.NotNull(Shown("Evil/ThrowArrow"));
-        Assert.Equal(1, Laughs());
+        Assert.Equal(1, Plays("laugh"));
         Assert.Contains("sprite=SmileFlying", Engine.Dump());
         Keys("", "RightControl");
-        Assert.Equal(1, Laughs());
+        Assert.Equal(1, Plays("laugh"));
         Keys("*250", "RightControl");
-        Assert.Equal(2, Laughs());
+        Assert.Equal(2, Plays("laugh"));
+        Keys("*250");
         Evil.AddGiddyTime(3f);
-        Keys("*91");
+        Keys("RightControl", "*91");
         Assert.False(Evil.IsGiddy());
+        Keys("RightControl");
+        Assert.Equal(3, Plays("laugh"));
     }
 }
